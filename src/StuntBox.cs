@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class StuntBox : MonoBehaviour {
+
+	static int ID = 0;
+	
+	private void Start ()
+	{
+		// ID is never incremented here, so every box gets the same name; only the "StuntBox"
+		// prefix matters to Stunt.
+		name = "StuntBox_" + ID;
+	}
+	
+	private void Update ()
+	{
+	
+	}
+	
+	private void OnCollisionEnter (Collision col)
+	{
+		if (col.gameObject.name == "GamePlane")
+		{
+			Stunt s = col.gameObject.GetComponent<Stunt>();
+			// Initiated is set only on the first contact; Failed is never cleared here, so it
+			// stays set across later stunts.
+			if (s && !s.Initiated)
+			{
+				s.Initiated = true;
+			}
+		}
+	}
+	
+	private void OnCollisionExit (Collision col)
+	{
+		if (col.gameObject.name == "GamePlane")
+		{
+			Stunt s = col.gameObject.GetComponent<Stunt>();
+			if (s)
+			{
+				if (s.Failed)
+				{
+					Debug.Log("Yolo failed");
+				}
+				else
+				{
+					Debug.Log("Yolo Success");
+				}
+				// Resetting Initiated on leaving the box stops collisions after the stunt from
+				// counting toward the result.
+				s.Initiated = false;
+			}
+		}
+	}
+}
