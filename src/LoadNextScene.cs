@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LoadNextScene : MonoBehaviour {
+	
+	public static bool Retry;
+}
