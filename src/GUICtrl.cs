@@ -14,6 +14,11 @@ public class GUICtrl : MonoBehaviour {
 	public Vector3 ArrowPositionFirst;
 	
 	public GameObject CrashOverlay;
+	
+	void Start()
+	{
+		gamePlane = GameObject.Find("GamePlane").GetComponent<plane>();
+	}
 	/// <summary>
 	/// Toggles between first and third person views, moving the arrow and showing or hiding the
 	/// cabin to match.
@@ -21,9 +26,6 @@ public class GUICtrl : MonoBehaviour {
 	public void ChangeView()
 	{
 		GameObject cabinTmp = GameObject.FindGameObjectWithTag("Cabin");
-		// gamePlane is only set here, so Pause fails if it runs before ChangeView has been called
-		// at least once.
-		gamePlane = GameObject.Find("GamePlane").GetComponent<plane>();
 		GameObject arrow = GameObject.FindGameObjectWithTag("Arrow");
 		Cabin cabin = null;
 		if(cabinTmp)

@@ -28,6 +28,7 @@ public class Pause : MonoBehaviour {
 	public void OnRetry()
 	{
 		LoadNextScene.Retry = true;
+		GameData.isStop = false;
 		GameObject.Find("a_Mission").GetComponent<MissionCtrl>().ResetMisson();
 	}
 	

@@ -6,9 +6,8 @@ public class StuntBox : MonoBehaviour {
 	
 	private void Start ()
 	{
-		// ID is never incremented here, so every box gets the same name; only the "StuntBox"
-		// prefix matters to Stunt.
-		name = "StuntBox_" + ID;
+		// Each box takes the next number; only the "StuntBox" prefix matters to Stunt.
+		name = "StuntBox_" + ID++;
 	}
 	
 	private void Update ()
@@ -21,11 +20,11 @@ public class StuntBox : MonoBehaviour {
 		if (col.gameObject.name == "GamePlane")
 		{
 			Stunt s = col.gameObject.GetComponent<Stunt>();
-			// Initiated is set only on the first contact; Failed is never cleared here, so it
-			// stays set across later stunts.
+			// A new stunt starts clean.
 			if (s && !s.Initiated)
 			{
 				s.Initiated = true;
+				s.Failed = false;
 			}
 		}
 	}

@@ -139,10 +139,6 @@ public class TouchInput : MonoBehaviour , IPointerDownHandler , IPointerUpHandle
 			pos.y = Mathf.Clamp(y , initialPosition.y - Limit , initialPosition.y + Limit);
 		}
 		
-		// Delta is taken from the box-clamped position before the circular clamp below, so in
-		// round mode corners can report more than the knob shows.
-		CalcDelta(pos);
-		
 		if (!BoxMode)
 		{
 			diff.x = x;
@@ -170,6 +166,7 @@ public class TouchInput : MonoBehaviour , IPointerDownHandler , IPointerUpHandle
 			}
 		}
 		
+		CalcDelta(pos);
 		knobTrans.position = pos;
 	}
 	
