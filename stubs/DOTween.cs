@@ -65,15 +65,9 @@ namespace DG.Tweening
 			To(getter, setter, endValue, duration, (a, b, k) => a + (b - a) * k);
 
 		/// <summary>Swings the value around where it starts, vibrato times, fading out to rest there.</summary>
-		public static Tweener Shake(Func<Vector3> getter, Action<Vector3> setter, float duration, float strength, int vibrato, float randomness, bool ignoreZAxis)
-		{
-			Vector3 from = default;
-			return new Tweener(duration)
-			{
-				begin = () => from = getter(),
-				apply = k => setter(from + new Vector3(MathF.Sin(k * vibrato * MathF.Tau), MathF.Cos(k * vibrato * MathF.Tau), 0) * (strength * (1 - k)))
-			};
-		}
+		public static Tweener Shake(Func<Vector3> getter, Action<Vector3> setter, float duration, float strength, int vibrato, float randomness, bool ignoreZAxis) =>
+			To(getter, setter, default, duration, (from, _, k) =>
+				from + new Vector3(MathF.Sin(k * vibrato * MathF.Tau), MathF.Cos(k * vibrato * MathF.Tau), 0) * (strength * (1 - k)));
 	}
 
 	public static class ShortcutExtensions
