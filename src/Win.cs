@@ -76,12 +76,12 @@ public class Win : MonoBehaviour {
 		if (winlevel > 1)
 		      { ScaleImage(MedalTwo, () =>{
 		       Play2();}, duration+0.1f);
-		       Invoke("ShowMedalTwo", duration);
+		       Invoke("ShowMedalTwo", duration+0.1f);
 		      }
 		if (winlevel > 2)
 		      { ScaleImage(MedalThree, () =>{
 		       Play3();}, duration*2+0.1f);
-		       Invoke("ShowMedalThree", duration*2); 
+		       Invoke("ShowMedalThree", duration*2+0.1f); 
 		      }
 	}
 	
