@@ -170,11 +170,11 @@ public class TouchInput : MonoBehaviour , IPointerDownHandler , IPointerUpHandle
 		knobTrans.position = pos;
 	}
 	
-	private void CalcDelta (Vector2 relativePos)
+	private void CalcDelta (Vector2 knobPos)
 	{
-		float deltaX = (relativePos.x - initialPosition.x) / Limit;
+		float deltaX = (knobPos.x - initialPosition.x) / Limit;
 		
-		float deltaY = (relativePos.y - initialPosition.y) / Limit;		
+		float deltaY = (knobPos.y - initialPosition.y) / Limit;		
 		
 		if (Interpolate)
 		{
